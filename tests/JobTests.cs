@@ -1,0 +1,192 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// One test a job of ../shared/DESIGN.md.
+/// </summary>
+public class JobTests : Play {
+    [Fact]
+    public void MenuColumnCountLocksOrientation() {
+        Run("press 3", "frames 1");
+        Assert.True(PersistentVals.lockPortrait);
+        Assert.Equal(Color.green, Drawn("3"));
+        Assert.Equal("play", Host.drawn[0].label);
+        Run("press 6", "frames 1");
+        Assert.Equal(6, PersistentVals.numCols);
+        Assert.True(PersistentVals.lockLandscape && !PersistentVals.lockPortrait);
+        Assert.Equal(Color.green, Drawn("6"));
+        Assert.Equal(Color.grey, Drawn("3"));
+        Assert.Equal("Easy", Host.drawn[0].label);
+    }
+
+    [Fact]
+    public void MenuDifficulty() {
+        Run("press Hard", "frames 1");
+        Assert.Equal(3, PersistentVals.difficulty);
+        Assert.Equal(Color.green, Drawn("Hard"));
+        Assert.Equal(Color.grey, Drawn("Medium"));
+    }
+
+    [Fact]
+    public void PlayWaitsForTheScreenToTurn() {
+        Run("press 7", "press play", "frames 10");
+        Assert.Equal(0, Application.loadedLevel);
+        GameObject icon = Find("RotateIcon");
+        Assert.True(icon.activeInHierarchy);
+        Assert.NotEqual(0, icon.transform.rotation.eulerAngles.z);
+        Run("rotate LandscapeLeft", "frames 2");
+        Assert.Equal(1, Application.loadedLevel);
+        Assert.Equal(7, Grid.GetNumColumns());
+    }
+
+    [Fact]
+    public void MenuTutorial() {
+        Run("press 7", "press Tutorial", "frames 1");
+        Assert.Equal(1, Application.loadedLevel);
+        Assert.True(PersistentVals.tutorial && PersistentVals.lockPortrait);
+        Assert.Equal(4, Grid.GetNumColumns());
+        Assert.True(Find("TapStep").activeInHierarchy);
+    }
+
+    [Fact]
+    public void GameStarts() {
+        Host.prefs["HighScore4"] = 7;
+        Run("press 4", "press play", "frames 5");
+        Assert.Equal(4, Bottom.Length);
+        Assert.Contains(Bottom, b => !b.IsBasicColor());
+        Assert.All(Top, b => Assert.True(b.IsBasicColor() && b.falling));
+        float y = Top[0].transform.position.y;
+        Run("frames 60");
+        Assert.All(Top, b => Assert.True(b.transform.position.y < y));
+        Assert.Equal(3, Host.objects.Count(o => o.name == "GridLine(Clone)" && o.activeInHierarchy));
+        Assert.Equal("7", Grid.highScoreText.text);
+        Assert.Equal("0", Grid.currentScoreText.text);
+    }
+
+    [Fact]
+    public void PointerSwapsTheColumn() {
+        Run("press play", "frames 1");
+        Color first = Bottom[0].currentColor;
+        Click(0);
+        Assert.Equal(first, Bottom[0].currentColor);
+        Run("frames 10");
+        Click(0);
+        Assert.NotEqual(first, Bottom[0].currentColor);
+        Color second = Bottom[2].currentColor;
+        Run("platform Android");
+        Run("touch 300 100");
+        Assert.NotEqual(second, Bottom[2].currentColor);
+    }
+
+    [Fact]
+    public void KeyboardMovesOutlineAndSwaps() {
+        Run("press play", "frames 10", "key Right");
+        Assert.True(Bottom[0].GetComponent<Outline>().outline.activeSelf);
+        Run("key Left", "key Left", "key Right");
+        Assert.True(Bottom[3].GetComponent<Outline>().outline.activeSelf);
+        Assert.False(Bottom[0].GetComponent<Outline>().outline.activeSelf);
+        Color bottom = Bottom[3].currentColor;
+        Run("key Swap");
+        Assert.NotEqual(bottom, Bottom[3].currentColor);
+        Run("key 2");
+        Assert.False(Top[1].IsBasicColor());
+        Run("frames 30", "key q");
+        Assert.True(Top[0].transform.position.y > 4.9f);
+        Assert.True(Top[1].IsBasicColor());
+    }
+
+    [Fact]
+    public void LandingScoresOrEndsTheGame() {
+        Run("press play", "frames 10");
+        MatchAll();
+        Land(1);
+        // All four blocks land in one frame; the frame guard counts them as one landing.
+        Assert.True(Grid.playing);
+        Assert.Equal("1", Grid.currentScoreText.text);
+        Assert.Equal("1", Grid.highScoreText.text);
+        Assert.Equal(1, Host.prefs["HighScore4"]);
+        Assert.Equal(0.65f, Top[0].GetComponent<Rigidbody2D>().gravityScale, 3);
+        Land(2);
+        Assert.False(Grid.playing);
+        Assert.True(Find("PauseMenu").activeSelf);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void PauseButtonAndSuspend() {
+        Run("press play", "frames 10");
+        ClickPause();
+        Assert.All(Top, b => Assert.True(b == null));
+        Assert.True(Find("PauseMenu").activeSelf);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal("play", Find("PauseButton").GetComponent<GUITexture>().texture.name);
+        ClickPause();
+        Assert.True(Grid.playing);
+        Assert.All(Top, b => Assert.True(b != null && b.transform.position.y > 4.9f));
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal("pause", Find("PauseButton").GetComponent<GUITexture>().texture.name);
+        Run("suspend");
+        Assert.True(Find("PauseButton").GetComponent<PauseController>().paused);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void PauseMenuRetryAndMenu() {
+        Run("press play", "frames 10");
+        ClickPause();
+        Grid before = Grid;
+        Run("click 240 480");
+        Assert.Equal(1, Application.loadedLevel);
+        Assert.True(before == null && Grid.playing);
+        Assert.Equal(1, Time.timeScale);
+        ClickPause();
+        Run("click 240 320");
+        Assert.Equal(0, Application.loadedLevel);
+        Assert.NotNull(Object.FindObjectOfType<MainMenuUI>());
+    }
+
+    [Fact]
+    public void TutorialStepsStopTimeUntilTheirInput() {
+        Run("press Tutorial", "frames 80");
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Find("TapStepPrompt").activeInHierarchy);
+        Click(0);
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(Find("TapStep") == null);
+        Run("frames 40");
+        Assert.True(Find("ArrowStepPrompt").activeInHierarchy);
+        Run("key Left", "key Left");
+        Assert.Equal(1, Time.timeScale);
+        Run("frames 30");
+        Assert.True(Find("SpaceStepPrompt").activeInHierarchy);
+        Run("key Swap");
+        Assert.Equal(1, Time.timeScale);
+        for (int landing = 1; PersistentVals.tutorial && landing < 10; landing++) {
+            while (Time.timeScale == 1 && Grid.currentScoreText.text != landing.ToString()) Run("frames 1");
+            if (Time.timeScale == 0) {
+                Assert.True(Find("MatchStepPrompt").activeInHierarchy);
+                MatchAll();
+                Assert.Equal(1, Time.timeScale);
+            }
+            Land(landing);
+        }
+        Assert.False(PersistentVals.tutorial);
+        Assert.True(PersistentVals.pauseEnabled);
+        Assert.True(Find("MatchStep") == null);
+    }
+
+    [Fact]
+    public void TutorialOnPhonesAndConsoles() {
+        Run("platform Android", "press Tutorial", "frames 1");
+        Assert.True(Find("ArrowStep") == null && Find("SpaceStep") == null);
+        Assert.True(Find("MatchStep").activeInHierarchy);
+        Run("platform PS4");
+        Host.Load(1);
+        Run("frames 70");
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(Find("TapStep") != null);
+        Run("frames 20");
+        Assert.True(Find("ArrowStepPrompt").activeInHierarchy);
+    }
+}

@@ -147,14 +147,12 @@ public class JobTests : Play {
     }
 
     [Fact]
-    public void TutorialStepsStopTimeUntilTheirInput() {
-        Run("press Tutorial", "frames 80");
-        Assert.Equal(0, Time.timeScale);
-        Assert.True(Find("TapStepPrompt").activeInHierarchy);
-        Click(0);
+    public void TutorialPromptsStopTimeOnAConsole() {
+        Run("platform PS4", "press Tutorial", "frames 70");
         Assert.Equal(1, Time.timeScale);
-        Assert.True(Find("TapStep") == null);
-        Run("frames 40");
+        Assert.True(Find("TapStep") != null);
+        Run("frames 20");
+        Assert.Equal(0, Time.timeScale);
         Assert.True(Find("ArrowStepPrompt").activeInHierarchy);
         Run("key Left", "key Left");
         Assert.Equal(1, Time.timeScale);
@@ -162,31 +160,30 @@ public class JobTests : Play {
         Assert.True(Find("SpaceStepPrompt").activeInHierarchy);
         Run("key Swap");
         Assert.Equal(1, Time.timeScale);
-        for (int landing = 1; PersistentVals.tutorial && landing < 10; landing++) {
-            while (Time.timeScale == 1 && Grid.currentScoreText.text != landing.ToString()) Run("frames 1");
-            if (Time.timeScale == 0) {
-                Assert.True(Find("MatchStepPrompt").activeInHierarchy);
-                MatchAll();
-                Assert.Equal(1, Time.timeScale);
-            }
+        Assert.True(Find("SpaceStep") == null);
+        if (Bottom.All(b => b.IsBasicColor())) Click(0);
+        for (int i = 0; i < 200 && Time.timeScale == 1; i++) Run("frames 1");
+        Assert.True(Find("MatchStepPrompt").activeInHierarchy);
+        MatchAll();
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
+    public void TutorialOnPhonesEndsAfterThreeLandingsPerColumn() {
+        Run("platform Android", "press Tutorial", "frames 70");
+        Assert.True(Find("ArrowStep") == null && Find("SpaceStep") == null);
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Find("TapStepPrompt").activeInHierarchy);
+        Click(0);
+        Assert.Equal(1, Time.timeScale);
+        for (int landing = 1; landing <= 3; landing++) {
+            Assert.True(PersistentVals.tutorial);
+            Run("frames 10");
+            MatchAll();
             Land(landing);
         }
         Assert.False(PersistentVals.tutorial);
         Assert.True(PersistentVals.pauseEnabled);
         Assert.True(Find("MatchStep") == null);
-    }
-
-    [Fact]
-    public void TutorialOnPhonesAndConsoles() {
-        Run("platform Android", "press Tutorial", "frames 1");
-        Assert.True(Find("ArrowStep") == null && Find("SpaceStep") == null);
-        Assert.True(Find("MatchStep").activeInHierarchy);
-        Run("platform PS4");
-        Host.Load(1);
-        Run("frames 70");
-        Assert.Equal(1, Time.timeScale);
-        Assert.True(Find("TapStep") != null);
-        Run("frames 20");
-        Assert.True(Find("ArrowStepPrompt").activeInHierarchy);
     }
 }

@@ -38,7 +38,7 @@ public abstract class Play {
     }
 
     protected static void Click(int column, int y = 100) {
-        Run("click " + (column + 0.5f) * Screen.width / Grid.GetNumColumns() + " " + y);
+        Run((Application.isMobilePlatform ? "touch " : "click ") + (column + 0.5f) * Screen.width / Grid.GetNumColumns() + " " + y);
     }
 
     protected static void ClickPause() {

@@ -147,10 +147,12 @@ public class JobTests : Play {
     }
 
     [Fact]
-    public void TutorialPromptsStopTimeOnAConsole() {
-        Run("platform PS4", "press Tutorial", "frames 70");
+    public void TutorialPromptsStopTimeUntilTheirInput() {
+        Run("press Tutorial", "frames 70");
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Find("TapStepPrompt").activeInHierarchy);
+        Click(0);
         Assert.Equal(1, Time.timeScale);
-        Assert.True(Find("TapStep") != null);
         Run("frames 20");
         Assert.Equal(0, Time.timeScale);
         Assert.True(Find("ArrowStepPrompt").activeInHierarchy);
@@ -166,6 +168,15 @@ public class JobTests : Play {
         Assert.True(Find("MatchStepPrompt").activeInHierarchy);
         MatchAll();
         Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
+    public void TutorialSkipsTheTapPromptOnAConsole() {
+        Run("platform PS4", "press Tutorial", "frames 70");
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(Find("TapStep") != null);
+        Run("frames 20");
+        Assert.True(Find("ArrowStepPrompt").activeInHierarchy);
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 // A plain stand-in for the Unity engine, not the engine: screen, camera and GUI; nothing is drawn.
-using System.Collections.Generic;
 
 namespace UnityEngine {
     public enum ScreenOrientation { Portrait, LandscapeLeft }

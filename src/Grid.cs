@@ -72,7 +72,7 @@ public class Grid : MonoBehaviour
         { 
             if (Input.GetKeyDown(a.ToString()))
             {
-                topBlocks[a - 1].Swap(false);
+                ColumnClicked(a - 1, true);
             }
         }
 

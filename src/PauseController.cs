@@ -16,7 +16,7 @@ public class PauseController : MonoBehaviour {
         pauseTexture = GetComponent<GUITexture>().texture;
     }
     void OnApplicationPause(bool applicationHasPaused){
-        if(applicationHasPaused){
+        if(applicationHasPaused && !paused){
             Pause();
         }
     }

@@ -21,7 +21,8 @@ public class TutorialWaitForMatch : MonoBehaviour {
         }
     }
 	void WaitForMatch(){
-        // Subscribes on every mismatch, so OnSwap may be attached more than once.
+        // Removed first so OnSwap stays attached once however many mismatches come.
+        Grid.GetInstance().swapped -= OnSwap;
         Grid.GetInstance().swapped += OnSwap;
 		CheckIfMatched ();
 	}
@@ -62,6 +63,7 @@ public class TutorialWaitForMatch : MonoBehaviour {
         Destroy(matchInstructions);
         PersistentVals.tutorial = false;
         PersistentVals.pauseEnabled = true;
+        Time.timeScale = 1;
         Destroy(this.gameObject);
         Grid.GetInstance().swapped -= OnSwap;
     }

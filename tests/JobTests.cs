@@ -89,11 +89,14 @@ public class JobTests : Play {
         Color bottom = Bottom[3].currentColor;
         Run("key Swap");
         Assert.NotEqual(bottom, Bottom[3].currentColor);
+        Block heard = null;
+        Grid.swapped += b => heard = b;
+        Color second = Bottom[1].currentColor;
         Run("key 2");
-        Assert.False(Top[1].IsBasicColor());
+        Assert.NotEqual(second, Bottom[1].currentColor);
+        Assert.True(Top[1].IsBasicColor() && heard == Bottom[1]);
         Run("frames 30", "key q");
         Assert.True(Top[0].transform.position.y > 4.9f);
-        Assert.True(Top[1].IsBasicColor());
     }
 
     [Fact]
@@ -129,6 +132,9 @@ public class JobTests : Play {
         Run("suspend");
         Assert.True(Find("PauseButton").GetComponent<PauseController>().paused);
         Assert.Equal(0, Time.timeScale);
+        Run("suspend");
+        ClickPause();
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -187,14 +193,22 @@ public class JobTests : Play {
         Assert.True(Find("TapStepPrompt").activeInHierarchy);
         Click(0);
         Assert.Equal(1, Time.timeScale);
-        for (int landing = 1; landing <= 3; landing++) {
+        for (int landing = 1; landing <= 2; landing++) {
             Assert.True(PersistentVals.tutorial);
             Run("frames 10");
             MatchAll();
             Land(landing);
         }
+        // The third row crosses unmatched: the tutorial still ends, and time runs on to the miss.
+        for (int i = 0; i < 200 && PersistentVals.tutorial; i++) Run("frames 1");
         Assert.False(PersistentVals.tutorial);
         Assert.True(PersistentVals.pauseEnabled);
         Assert.True(Find("MatchStep") == null);
+        Assert.Equal(1, Time.timeScale);
+        int basic = System.Array.FindIndex(Bottom, b => b.IsBasicColor());
+        Click(System.Math.Max(basic, 0));
+        Assert.Equal(1, Time.timeScale);
+        Land(3);
+        Assert.False(Grid.playing);
     }
 }

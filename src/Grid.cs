@@ -162,45 +162,44 @@ public class Grid : MonoBehaviour
     {
         for (int j = 0; j < numColumns; j++)
         {
-            Block c;
+            Block block;
 
             // Existing blocks are reused between levels; a prefab copy is made only for empty
             // slots.
             if (blocks [j] == null)
             {
-                GameObject b = blockPrefab.gameObject;
-                GameObject a = (GameObject)Instantiate (b);
-                c = a.GetComponent<Block> ();
+                GameObject copy = (GameObject)Instantiate (blockPrefab.gameObject);
+                block = copy.GetComponent<Block> ();
             } else
             {
-                c = blocks [j];
+                block = blocks [j];
             }
             if (yScreenToWorldPosition > 0)
             {
-                c.falling = true;
+                block.falling = true;
             } else
             {
-                c.falling = false;
+                block.falling = false;
             }
             Camera camera = Camera.main;
 
-            AdjustBlockScale(c);
+            AdjustBlockScale(block);
             // ScreenToWorldPoint gives the column's left edge, so half a block width is added to
             // centre it; with 4 columns on a 10-unit-wide view each block is 2.5 wide and shifted
             // 1.25.
-            float distance = c.transform.localScale.x / 2;
+            float distance = block.transform.localScale.x / 2;
 
             // z of 10 is the depth used for the screen-to-world conversion.
-            c.transform.position = camera.ScreenToWorldPoint(new Vector3(j * camera.pixelWidth / numColumns, yScreenToWorldPosition, 10));
-            c.transform.position = new Vector3(c.transform.position.x + distance, c.transform.position.y, c.transform.position.z);
-            blocks[j] = c;
-            c.gameObject.SetActive(true);
+            block.transform.position = camera.ScreenToWorldPoint(new Vector3(j * camera.pixelWidth / numColumns, yScreenToWorldPosition, 10));
+            block.transform.position = new Vector3(block.transform.position.x + distance, block.transform.position.y, block.transform.position.z);
+            blocks[j] = block;
+            block.gameObject.SetActive(true);
             
             if (shouldRandomizeColor)
             { 
-                c.PickRandomColor();
+                block.PickRandomColor();
             }else{
-                c.SetBasicColor();
+                block.SetBasicColor();
             }
         }
         Highlight(0);
@@ -225,13 +224,13 @@ public class Grid : MonoBehaviour
     public void DestroyLevel(){
         playing = false;
     }
-    public void AdjustBlockScale(Block a)
+    public void AdjustBlockScale(Block block)
     {
         // Orthographic height is twice orthographicSize; width follows from the screen aspect,
         // e.g. size 5 on 16:9 gives 10 by about 17.8.
         float cameraHeight = Camera.main.orthographicSize * 2f;
         float cameraWidth = cameraHeight * Screen.width / Screen.height * 1f;
-        a.transform.localScale = new Vector3(cameraWidth / numColumns, cameraHeight / blockHeight, .1f);
+        block.transform.localScale = new Vector3(cameraWidth / numColumns, cameraHeight / blockHeight, .1f);
     }
     void InitializeColumnObjects()
     {
@@ -302,14 +301,14 @@ public class Grid : MonoBehaviour
     }
     public bool BlockRowsMatch(bool clearMatchedBlocks)
     {
-        bool a = true;
+        bool match = true;
         // Every column is checked even after a mismatch, so matching columns are still hidden when
         // the row as a whole fails.
         for (int i = 0; i < numColumns; i++)
         {
             if (topBlocks[i].currentColor != bottomBlocks[i].currentColor)
             {
-				a = false;
+				match = false;
             }
             else if(clearMatchedBlocks)
             {
@@ -317,7 +316,7 @@ public class Grid : MonoBehaviour
                 bottomBlocks[i].gameObject.SetActive(false);
             }
         }
-		return a;
+		return match;
     }
     public void IncrementClearedCount()
     {
@@ -440,8 +439,8 @@ public class Grid : MonoBehaviour
         // Maps a screen x coordinate to a column by equal-width slices, e.g. x=500 on an 800-pixel
         // screen with 4 columns is column 2.
         float width = Screen.width;
-        float d = width / numColumns;
-        ColumnClicked(Mathf.FloorToInt(xPosition / d),false);
+        float columnWidth = width / numColumns;
+        ColumnClicked(Mathf.FloorToInt(xPosition / columnWidth),false);
         foreach(Block b in bottomBlocks){
             
             b.GetComponent<Outline>().ShowHide_Outline(false);

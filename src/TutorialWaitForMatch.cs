@@ -6,7 +6,7 @@ using UnityEngine;
 public class TutorialWaitForMatch : MonoBehaviour {
     public bool waitingForMatch;
     public GameObject matchInstructions;
-    private int i;
+    private int checks;
     private int tries;
 	void OnTriggerEnter2D(Collider2D other){
         if (other.gameObject.GetComponent<Block>() != null){
@@ -37,8 +37,9 @@ public class TutorialWaitForMatch : MonoBehaviour {
         if (Grid.GetInstance().BlockRowsMatch(false))
         {
             Time.timeScale = 1;
-            // The first numColumns matches just hide the prompt; later ones finish the tutorial.
-            if (i < Grid.GetInstance().GetNumColumns())
+            // A match within the first numColumns checks just hides the prompt; later ones finish
+            // the tutorial.
+            if (checks < Grid.GetInstance().GetNumColumns())
             {
                 matchInstructions.SetActive(false);
                 waitingForMatch = false;
@@ -56,7 +57,7 @@ public class TutorialWaitForMatch : MonoBehaviour {
             // Time stops until a swap makes the rows match.
             Time.timeScale = 0;
         }
-        i++;
+        checks++;
     }
     void Done()
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules that the jobs rest on, where a job's own test would not notice a fault.
+/// The rules that the game rests on, where GameTests would not notice a fault.
 /// </summary>
 public class RuleTests : Play {
     [Fact]

@@ -3,9 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of ../shared/DESIGN.md.
+/// What a player does in the menu, the game, the pause menu and the tutorial, one test each.
 /// </summary>
-public class JobTests : Play {
+public class GameTests : Play {
     [Fact]
     public void MenuColumnCountLocksOrientation() {
         Run("press 3", "frames 1");
